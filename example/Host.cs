@@ -92,6 +92,7 @@ public class Host
             if (go.GetComponent<Slider>() is Slider s) sb.Append($" {s.value:0.##}/{s.maxValue:0.##}");
             if (go.GetComponent<Button>() is Button b) sb.Append(b.interactable ? " [on]" : " [off]");
             if (go.GetComponent<Toggle>() is Toggle tg) sb.Append(tg.isOn ? " [x]" : " [ ]");
+            if (go.GetComponent<Rigidbody>() != null) sb.Append($" at {go.transform.position.x:0.##},{go.transform.position.y:0.##}");
             sb.Append('\n');
         }
         foreach (BlockControll b in Engine.Objects.Select(o => o.GetComponent<BlockControll>()).Where(b => b != null)

@@ -51,7 +51,7 @@ public class MapControll : MonoBehaviour {
 
 	private void SetMap()
 	{
-		float dist = Level[Game.control.level-1].gameObject.transform.localPosition.y;
+		float dist = Level[Mathf.Max(Game.control.level, 1) - 1].gameObject.transform.localPosition.y;
 		dist = Mathf.Clamp (dist, -1310.0f, 1310.0f) * -1.0f;
 		ScrImg.localPosition = new Vector3 (ScrImg.localPosition.x, dist, ScrImg.localPosition.z);
 		for(int i = 0; i<94; i++)
