@@ -348,6 +348,7 @@ public static class Scenes
         Add<SpriteRenderer>("TapIceSprite");
         Add<SpriteRenderer>("TapStoneSprite");
         Slider progress = Add<Slider>("Progress");
+        progress.maxValue = 100;
         GameObject energyObj = Obj("Energy", null, true, typeof(Slider), typeof(EnergyBar));
         Slider energy = energyObj.GetComponent<Slider>();
         energy.maxValue = 100;
