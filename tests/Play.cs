@@ -55,9 +55,11 @@ public sealed class Play : IDisposable
     }
 
     /// <summary>The cheat profile moves to a level on Map and plays it.</summary>
-    public Play ToLevel(int level)
+    public Play ToLevel(int level, params string[] shopping)
     {
-        ToMenu("Ch3at5y5t3m").Do("press MainMenu ChangeScene", "wait 2", "type inputField " + level, "press MapControll ChangeLevel",
+        ToMenu("Ch3at5y5t3m");
+        if (shopping.Length > 0) Do("press Fader LoadNextLevel Shop", "wait 2").Do(shopping).Do("key escape", "wait 2");
+        Do("press MainMenu ChangeScene", "wait 2", "type inputField " + level, "press MapControll ChangeLevel",
             "press Fader LoadNextLevel Arcade", "wait 2");
         return this;
     }
@@ -93,6 +95,8 @@ public sealed class Play : IDisposable
 
     static bool Faces(BlockControll other, int side, int colour) =>
         other != null && other.IsTiledBlock() && colour != 6 && Tile(other, side) == colour;
+
+    public BlockControll BlockOf(int type) => Blocks.FirstOrDefault(b => b.type == type && Rests(b));
 
     public Play Drag(float x, float y, float toX, float toY) =>
         Do($"down {x} {y}", $"move {toX} {toY}", "up", "wait 1");
