@@ -228,8 +228,8 @@ public static class Scenes
         ba.clip = ba.gameObject.AddComponent<Animation>();
         ba.anime = "SkyMove";
         ba.time = 10;
-        Obj("Satellite", null, true, typeof(Animation), typeof(SatelliteAnimation)).GetComponent<SatelliteAnimation>().clip =
-            GameObject.Find("Satellite").GetComponent<Animation>();
+        SatelliteAnimation satellite = Add<SatelliteAnimation>("Satellite");
+        satellite.clip = satellite.gameObject.AddComponent<Animation>();
         Add<Orbit>("Planet");
         Obj("Light", null, true, typeof(Light), typeof(LightRot));
         SetParentText texts = Add<SetParentText>("MapTexts");

@@ -33,7 +33,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) => children.Find(c => c.gameObject.name == name && !c.destroyed);
-        public Transform Find(string name) => FindChild(name);
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {

@@ -15,10 +15,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
-    {
-        public static void LoadScene(string name) => Application.LoadLevel(name);
-    }
+    /// <summary>Only here so that src/'s using directive compiles; src/ loads scenes through Application.</summary>
+    public static class SceneManager { }
 }
 
 namespace UnityEngine.UI
@@ -89,8 +87,7 @@ namespace UnityEngine.UI
             get => content;
             set { content = value ?? ""; if (textComponent != null) textComponent.text = content; }
         }
-        public bool isFocused { get; private set; }
-        public void ActivateInputField() => isFocused = true;
+        public void ActivateInputField() { }
     }
 
     public class CanvasGroup : Component
