@@ -33,11 +33,13 @@ public class Host
     {
         string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return;
-        string rest = line.Trim().Split(' ', 2).Length > 1 ? line.Trim().Split(' ', 2)[1] : "";
         switch (w[0])
         {
             case "wait": Frames(Math.Max(1, (int)Math.Round(Float(w[1]) / 0.02f))); return;
-            case "press": Press(w[1], w[2].Split(' ', 2)[0], w[2].Contains(' ') ? w[2].Split(' ', 2)[1] : null); break;
+            case "press":
+                string[] call = w[2].Split(' ', 2);
+                Press(w[1], call[0], call.Length > 1 ? call[1] : null);
+                break;
             case "type": With<InputField>(w[1], f => f.text = w.Length > 2 ? w[2] : ""); break;
             case "slide": With<Slider>(w[1], s => s.value = Float(w[2])); break;
             case "toggle": With<Toggle>(w[1], t => t.isOn = !t.isOn); break;
@@ -45,7 +47,7 @@ public class Host
             case "move": Input.MovePointer(Float(w[1]), Float(w[2])); break;
             case "up": Input.PointerUp(); break;
             case "key": Input.PressKey(KeyCode.Escape); break;
-            case "focus": Engine.Broadcast("OnApplicationFocus", rest == "on"); break;
+            case "focus": Engine.Broadcast("OnApplicationFocus", w[1] == "on"); break;
             case "show": Engine.Output(Show()); return;
             case "quit": stopped = true; return;
             default: Engine.Output("unknown command: " + line); return;

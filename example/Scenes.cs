@@ -368,6 +368,13 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>An AudioSource object for each of the level script's sfx fields, named after the field.</summary>
+    static void AddSounds(MonoBehaviour level)
+    {
+        foreach (var f in level.GetType().GetFields().Where(f => f.FieldType == typeof(AudioSource) && f.Name.StartsWith("sfx")))
+            f.SetValue(level, Add<AudioSource>(f.Name));
+    }
+
     static void ArcadeScene()
     {
         PrefabSet p = Prefabs();
@@ -432,8 +439,7 @@ public static class Scenes
         a.bombPick = p.bomb;
         a.starPick = p.star;
         a.skullPick = p.skull;
-        foreach (var f in typeof(Arcade).GetFields().Where(f => f.FieldType == typeof(AudioSource) && f.Name.StartsWith("sfx")))
-            f.SetValue(a, Add<AudioSource>(f.Name));
+        AddSounds(a);
         a.voiceMonkey = Many(8, i => Add<AudioSource>("voiceMonkey" + i));
 
         a.barbedWire = Obj("barbedWire", null, false, typeof(BoxCollider), typeof(BarbedControll));
@@ -480,9 +486,6 @@ public static class Scenes
         t.energyPick = p.energy;
         t.bombPick = p.bomb;
         t.starPick = p.star;
-        t.sfxBomb = Add<AudioSource>("sfxBomb");
-        t.sfxEnergy = Add<AudioSource>("sfxEnergy");
-        t.sfxStar = Add<AudioSource>("sfxStar");
-        t.sfxCoin = Add<AudioSource>("sfxCoin");
+        AddSounds(t);
     }
 }

@@ -59,31 +59,29 @@ namespace UnityEngine
             else objects.Add(go);
         }
 
+        static bool Known(string name)
+        {
+            if (!scenes.ContainsKey(name)) Output("Scene '" + name + "' couldn't be loaded: it is not registered.");
+            return scenes.ContainsKey(name);
+        }
+
         public static void LoadScene(string name)
         {
-            if (!scenes.TryGetValue(name, out Action builder))
-            {
-                Output("Scene '" + name + "' couldn't be loaded: it is not registered.");
-                return;
-            }
+            if (!Known(name)) return;
             foreach (GameObject go in objects.ToList())
                 if (!go.keep && go.transform.parent == null && !go.destroyed) DestroyNow(go);
             Scene = name;
             Output("[scene] " + name);
             building = true;
             int first = objects.Count;
-            try { builder(); } finally { building = false; }
+            try { scenes[name](); } finally { building = false; }
             foreach (GameObject go in objects.Skip(first).ToList())
                 if (go.activeInHierarchy) AwakeObject(go);
         }
 
         internal static void RequestLoad(string name, AsyncOperation op)
         {
-            if (!scenes.ContainsKey(name))
-            {
-                Output("Scene '" + name + "' couldn't be loaded: it is not registered.");
-                return;
-            }
+            if (!Known(name)) return;
             pendingScene = name;
             pendingOperation = op;
         }
