@@ -426,7 +426,7 @@ public static class Scenes
         a.introLevel = Obj("introLevel", null, false);
         a.popUpInfo = Add<Image>("popUpInfo", a.introLevel);
         a.cheatBtn = Btn("cheatBtn", null, false).gameObject;
-        a.shopBtn = Btn("shopBtn").gameObject;
+        a.shopBtn = Btn("shopBtn", a.panel).gameObject;
         a.boostBtn = Btn("boostBtn").gameObject;
         a.slowBtn = Btn("slowBtn", null, false).gameObject;
         a.RocketL = Obj("RocketL", null, false, typeof(Animation));
@@ -453,9 +453,9 @@ public static class Scenes
         gun.wholeNumbers = true;
 
         GameObject net = Obj("SpiderNet", null, true, typeof(BoxCollider), typeof(NetBlockade));
-        net.transform.position = new Vector3(2, 6, -3);
+        net.transform.position = new Vector3(2, 2.5f, -3);
         a.spiderNet = net.GetComponent<BoxCollider>();
-        a.spiderNet.size = new Vector3(5, 1, 1);
+        a.spiderNet.size = new Vector3(5, 6, 1);
         a.spiderNet.enabled = false;
         NetBlockade nb = net.GetComponent<NetBlockade>();
         nb.sliderGun = Add<Image>("sliderGun", a.sonicGun);

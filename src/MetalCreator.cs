@@ -97,9 +97,9 @@ public class MetalCreator : MonoBehaviour {
 		// blocks at row 1 leave 3.
 		blockCount -= 1 + row;
 		nominal *= blockCount;
-		// A block with nothing stacked above still loses 1 per tick while the gun points at its
-		// column.
-		if (nominal == 0 && gunPosition.value == col)
+		// A block with nothing stacked above still loses 1 per tick while the bought, active gun
+		// points at its column.
+		if (nominal == 0 && Game.control.addMetalGun && gunPosition.IsActive() && gunPosition.value == col)
 		{
 			nominal = 1f;
 		}

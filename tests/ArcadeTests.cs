@@ -106,8 +106,12 @@ public class ArcadeTests
         play.Do($"down {net.idCol} {net.idRow}", "up");
         Assert.True(net == null);
         Assert.True(Arcade.arcade.spiderNet.enabled);
+        play.Do($"down {stone.idCol} {stone.idRow}", "up");
+        Assert.Equal(5.5f, stone.shield);
         play.Do("wait 3");
         Assert.False(Arcade.arcade.spiderNet.enabled);
+        play.Do($"down {stone.idCol} {stone.idRow}", "up");
+        Assert.Equal(5f, stone.shield);
     }
 
     [Fact]
@@ -129,6 +133,12 @@ public class ArcadeTests
         using var shields = new Play(seed: 5);
         shields.ToLevel(12);
         Assert.True(shields.PlayUntil(() => shields.Blocks.Any(b => b.type == 8 && b.shield < 6), 300));
+        using var noGun = new Play(seed: 3);
+        noGun.ToLevel(35);
+        for (int second = 0; second < 120 && noGun.Block(0, 5)?.type != 6; second++) noGun.Do("wait 1");
+        Assert.Equal(6, noGun.Block(0, 5).type);
+        noGun.Do("wait 3");
+        Assert.Equal(6f, noGun.Block(0, 5).shield);
     }
 
     [Fact]
@@ -214,8 +224,10 @@ public class ArcadeTests
         string board = Path.Combine(play.Data, "b_Ch3at5y5t3m.txt");
         Assert.True(File.Exists(board));
         File.Delete(board);
+        Assert.DoesNotContain("shopBtn", play.Screen);
         play.Do("focus on", "key escape", "wait 1");
         Assert.True(play.Shows("panel"));
+        Assert.Contains("shopBtn", play.Screen);
         Assert.Equal(0, Time.timeScale);
         Assert.True(File.Exists(board));
         var saved = play.Blocks.Select(b => (b.idCol, b.type)).OrderBy(x => x).ToList();
@@ -226,6 +238,7 @@ public class ArcadeTests
         Assert.Equal(saved.Count, play.Blocks.Count);
         play.Do("press Arcade ResumeGame", "wait 1");
         Assert.False(play.Shows("panel"));
+        Assert.DoesNotContain("shopBtn", play.Screen);
         Assert.False(Game.control.pause);
 
         using var early = new Play();
