@@ -7,8 +7,6 @@ using Xunit;
 /// <summary>The Arcade scene: levels, falling blocks, flips, special blocks, pickups, losing, winning, pause, boost and endless mode.</summary>
 public class ArcadeTests
 {
-    static int Tile(BlockControll b, int side) => b.GetComponent<TileCreator>().tile[side].GetComponent<TileDetector>().tileColor;
-
     [Fact]
     public void LevelWithIntroWaitsPausedAndACheckpointPaysAfterIt()
     {
@@ -40,8 +38,8 @@ public class ArcadeTests
         foreach (BlockControll b in blocks.Where(b => b.type > 0 && b.IsTiledBlock()))
         {
             BlockControll right = play.Block(b.idCol + 1, b.idRow), above = play.Block(b.idCol, b.idRow + 1);
-            if (right != null && right.IsTiledBlock() && Tile(b, 3) != 6) Assert.NotEqual(Tile(b, 3), Tile(right, 1));
-            if (above != null && above.IsTiledBlock() && Tile(b, 0) != 6) Assert.NotEqual(Tile(b, 0), Tile(above, 2));
+            if (right != null && right.IsTiledBlock() && Play.Tile(b, 3) != 6) Assert.NotEqual(Play.Tile(b, 3), Play.Tile(right, 1));
+            if (above != null && above.IsTiledBlock() && Play.Tile(b, 0) != 6) Assert.NotEqual(Play.Tile(b, 0), Play.Tile(above, 2));
         }
     }
 
@@ -54,14 +52,14 @@ public class ArcadeTests
         Assert.True(Game.control.score >= 50 && Game.control.score % 50 == 0);
         Assert.True(Arcade.arcade.progress.value >= 2);
         BlockControll b = play.Blocks.First(x => x.type == 1 && x.idRow == 0);
-        int[] before = Enumerable.Range(0, 4).Select(i => Tile(b, i)).ToArray();
+        int[] before = Play.Tiles(b);
         play.Drag(b.idCol, 0, b.idCol, 1);
         if (b != null)
         {
-            Assert.Equal(new[] { before[2], before[1], before[0], before[3] }, Enumerable.Range(0, 4).Select(i => Tile(b, i)));
+            Assert.Equal(new[] { before[2], before[1], before[0], before[3] }, Play.Tiles(b));
             Assert.True(play.Shows("Energy 99/100"));
             play.Drag(b.idCol, 0, b.idCol + 1, 0);
-            if (b != null) Assert.Equal(new[] { before[2], before[3], before[0], before[1] }, Enumerable.Range(0, 4).Select(i => Tile(b, i)));
+            if (b != null) Assert.Equal(new[] { before[2], before[3], before[0], before[1] }, Play.Tiles(b));
         }
     }
 
@@ -88,9 +86,9 @@ public class ArcadeTests
         Assert.True(play.PlayUntil(() => new[] { 2, 3, 4, 5 }.All(t => play.BlockOf(t) != null), 120));
 
         BlockControll fixedBlock = play.BlockOf(2);
-        int[] tiles = Enumerable.Range(0, 4).Select(i => Tile(fixedBlock, i)).ToArray();
+        int[] tiles = Play.Tiles(fixedBlock);
         play.Drag(fixedBlock.idCol, fixedBlock.idRow, fixedBlock.idCol, fixedBlock.idRow + 1);
-        Assert.Equal(tiles, Enumerable.Range(0, 4).Select(i => Tile(fixedBlock, i)));
+        Assert.Equal(tiles, Play.Tiles(fixedBlock));
 
         BlockControll stone = play.BlockOf(4);
         play.Do($"down {stone.idCol} {stone.idRow}", "up");

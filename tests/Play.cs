@@ -70,7 +70,10 @@ public sealed class Play : IDisposable
 
     static bool Rests(BlockControll b) => b.type > 0 && Math.Abs(b.transform.position.y - b.idRow) < 0.01f;
 
-    static int Tile(BlockControll b, int side) => b.GetComponent<TileCreator>().tile[side].GetComponent<TileDetector>().tileColor;
+    public static int Tile(BlockControll b, int side) => b.GetComponent<TileCreator>().tile[side].GetComponent<TileDetector>().tileColor;
+
+    /// <summary>A block's tile colours: up, left, down, right.</summary>
+    public static int[] Tiles(BlockControll b) => Enumerable.Range(0, 4).Select(i => Tile(b, i)).ToArray();
 
     /// <summary>Finds a flip of a resting block that brings equal colours face to face and drags it.</summary>
     public bool FlipToMatch()
@@ -78,7 +81,7 @@ public sealed class Play : IDisposable
         foreach (BlockControll b in Blocks.Where(b => Rests(b) && b.IsRotaryBlock()))
         {
             int c = b.idCol, r = b.idRow;
-            int[] t = Enumerable.Range(0, 4).Select(i => Tile(b, i)).ToArray();
+            int[] t = Tiles(b);
             foreach (bool sideways in new[] { true, false })
             {
                 int[] n = sideways ? new[] { t[0], t[3], t[2], t[1] } : new[] { t[2], t[1], t[0], t[3] };
