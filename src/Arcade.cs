@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -287,12 +288,12 @@ public class Arcade : MonoBehaviour {
 
     public void GoToMainMenu() {
         // After a level -1 run, main data is reloaded and the run's score is added as coins before
-        // saving.
+        // saving; the run's board is not written over the profile's saved board.
         if (Game.control.level < 0) {
             int tempAddCoins = Game.control.score;
             Game.control.LoadMainData();
             Game.control.addCoins += tempAddCoins;
-            SaveGame();
+            Game.control.SaveGame();
         }
         else if (Game.control.level < 5) Game.control.LoadMainData();
         fader.GetComponent<FadeInOut>().LoadNextLevel("Main Menu");
@@ -459,8 +460,8 @@ public class Arcade : MonoBehaviour {
                         case "data":
                             string testLevel = reader["level"];
                             if (testLevel == targetLevel) {
-                                speed = (float)Convert.ToDouble(reader["speed"]);
-                                progress.maxValue = (float)Convert.ToDouble(reader["progress"]);
+                                speed = (float)Convert.ToDouble(reader["speed"], CultureInfo.InvariantCulture);
+                                progress.maxValue = (float)Convert.ToDouble(reader["progress"], CultureInfo.InvariantCulture);
                                 creationData[0] = Convert.ToInt32(reader["color"]);
                                 creationData[1] = Convert.ToInt32(reader["broken"]);
                                 creationData[2] = Convert.ToInt32(reader["brokenMax"]);

@@ -135,7 +135,7 @@ public class BlockControll : MonoBehaviour
 									Arcade.arcade.tutorial4.GetComponent<SpriteSheetState>().SetAnimationState(1);
 								}	
 
-								if(Game.control.level == 6 && Arcade.arcade.tutorial4.GetComponent<Animator>().GetInteger("status") == 0 && Arcade.arcade.creator.GetComponent<BlockCreator>().vaveCount < 4)
+								if(Game.control.level == 6 && Arcade.arcade.tutorial6.GetComponent<Animator>().GetInteger("status") == 0 && Arcade.arcade.creator.GetComponent<BlockCreator>().vaveCount < 4)
 								{
 									Arcade.arcade.tutorial6.GetComponent<SpriteSheetState>().SetAnimationState(1);
 								}

@@ -455,7 +455,9 @@ public class BlockCreator : MonoBehaviour
 			}
 		}					
 		
-		levelFinished = false;
+		// Only level -1's board clear goes on spawning, its Create waiting while destroyAllCheck; a
+		// finished level stays finished.
+		if(Game.control.level < 0) levelFinished = false;
 		if(Game.control.level > 0)
 		{
 			GameObject.Find("Progress").GetComponent<Slider>().value++;

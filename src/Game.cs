@@ -313,6 +313,7 @@ public class Game : MonoBehaviour {
 				sghMaster = datManagerS.datAchievement.sghMaster;
 				perfectPerson = datManagerS.datAchievement.perfectPerson;
 				currentPerson = datManagerS.datAchievement.currentPerson;
+				currentRow = datManagerS.datAchievement.currentRow;
 				theCleaner = datManagerS.datAchievement.theCleaner;
 				rotoBoss1st = datManagerS.datAchievement.rotoBoss1st;
 				rotoBoss2nd = datManagerS.datAchievement.rotoBoss2nd;

@@ -25,7 +25,7 @@ public class GameOver : MonoBehaviour {
 			unlimited.text = "x" + life;
 		}
 		// With no gloves the first button reads as a shop link, matching PayLife's shop branch.
-		if (life == 0)
+		if (life == 0 && !Game.control.addUnlimitedGloves)
 		{
 			btnContShop.text = Game.control.GetTextData("gameoverbtn1shop");
 		}

@@ -118,7 +118,7 @@ public class MainShop : MonoBehaviour {
 			{
 				buyBtn[good].interactable = true;
 				infoBtn[good].interactable = true;
-				priceTxt[good].text = "cost: ";
+				priceTxt[good].text = Game.control.GetTextData("cost");
 				priceTxt[good].text += string.Format("{0,6}", price[good * 5 + upgrade [good]]);
 			}
 		}

@@ -115,7 +115,8 @@ public class ScoreControll : MonoBehaviour {
 	{
 			Game.control.score += toAdd;
 			Game.control.addCoins += toAdd;
-			scrnScore = Game.control.score;
+			// What ScoreCounter still has to count up is left out of the shown score.
+			scrnScore = Game.control.score - tempScore;
 			text.text = "" + scrnScore;
 			// Zone 24 is the last; the tables hold entries up to index 25.
 			if (Arcade.arcade.endlessZone < 24 && scrnScore >= checkPoint[Arcade.arcade.endlessZone])

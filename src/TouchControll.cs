@@ -369,7 +369,8 @@ public class TouchControll : MonoBehaviour
 
     private void OnMouseExit()
     {
-        hotTouch = false;
+        // Leaving the ice ends the hold as a release would.
+        if (hotTouch) OnMouseUp();
     }
 
     private void OnTriggerEnter(Collider other)

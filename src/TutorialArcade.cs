@@ -134,11 +134,11 @@ public class TutorialArcade : MonoBehaviour {
 	//ACTIVATE FIRST DROP OF ITEMS
 	public void ActivateTutorialDrop()
 	{
-		// Staggered by one second each, every 6 seconds; energy and star also reschedule
+		// Staggered by one second each: coins every 6 seconds, while energy and star reschedule
 		// themselves.
 		InvokeRepeating ("CreateCoin", 1, 6);
-		InvokeRepeating ("CreateEnergy", 2, 6);
-		InvokeRepeating ("CreateStar", 3, 6);
+		Invoke ("CreateEnergy", 2);
+		Invoke ("CreateStar", 3);
 	}
 	//STOP DROP OF ITEMS
 	public void StopTutorialDrop()
@@ -151,7 +151,8 @@ public class TutorialArcade : MonoBehaviour {
 	//START BOMB DROP
 	public void ActivateTutorialBomb()
 	{
-		InvokeRepeating ("CreateBomb", 1, 6);
+		// CreateBomb reschedules itself.
+		Invoke ("CreateBomb", 1);
 	}
 	//STOP BOMB DROP
 	public void StopTutorialBomb()
@@ -182,10 +183,10 @@ public class TutorialArcade : MonoBehaviour {
 						{
 							// Only the matching element is read; if none matches, the previous
 							// values stay.
-							speed = (float)System.Convert.ToDouble(reader["speed"]);
+							speed = (float)System.Convert.ToDouble(reader["speed"], System.Globalization.CultureInfo.InvariantCulture);
 							// The level ends when progress reaches this value, as checked in
 							// CheckProgress.
-							progress.maxValue = (float)System.Convert.ToDouble(reader["progress"]);
+							progress.maxValue = (float)System.Convert.ToDouble(reader["progress"], System.Globalization.CultureInfo.InvariantCulture);
 							creationData[0] = System.Convert.ToInt32(reader["color"]);
 							creationData[1] = System.Convert.ToInt32(reader["broken"]);
 							creationData[2] = System.Convert.ToInt32(reader["brokenMax"]);
@@ -236,8 +237,7 @@ public class TutorialArcade : MonoBehaviour {
 	void CreateEnergy()
 	{
 		Instantiate (energyPick, new Vector3 (Random.Range (0.2f, 3.8f), 8f, -2.3f), Quaternion.identity);
-		// Adds a random 20 to 40 second spawn on top of the repeating one, so energy appears more
-		// often.
+		// The next energy comes 20 to 40 seconds later.
 		Invoke ("CreateEnergy", Random.Range (20f, 40f));
 	}
 

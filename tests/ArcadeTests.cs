@@ -203,7 +203,9 @@ public class ArcadeTests
         using var play = new Play();
         play.ToLevel(12).Do("wait 5");
         Assert.True(play.FlipToMatch() || play.PlayUntil(() => Game.control.score > 0, 30));
-        play.Do("press Arcade CheatFinish", "wait 2");
+        play.Do("press Arcade BoostSpeed", "wait 10", "press Arcade CheatFinish");
+        for (int count = play.Blocks.Count, i = 0; i < 100; count = play.Blocks.Count, i++)
+            Assert.True(play.Do("wait 0.02").Blocks.Count <= count);
         Assert.Equal((13, 0), (Game.control.level, Game.control.status));
         Assert.True(Game.control.highScore >= Game.control.score + 1900);
         Assert.Empty(play.Blocks);
@@ -268,12 +270,16 @@ public class ArcadeTests
     public void EndlessModeScoresEachBlockRaisesZonesAndBanksTheRunAsCoins()
     {
         using var play = new Play();
-        play.ToLevel(20).Do("key escape", "wait 1", "press Arcade GoToMainMenu", "wait 2", "press MainMenu ChangeScene", "wait 2",
-            "press MapControll EndlessMode", "wait 2");
+        play.ToLevel(20).Do("press Arcade StartAfterIntro", "wait 5", "key escape", "wait 1");
+        string board = Path.Combine(play.Data, "b_Ch3at5y5t3m.txt"), saved = File.ReadAllText(board);
+        play.Do("press Arcade GoToMainMenu", "wait 2", "press MainMenu ChangeScene", "wait 2", "press MapControll EndlessMode", "wait 2");
         Assert.True(play.Shows("scoreText \"BONUS COINS\""));
         int coins = Game.control.addCoins;
         Assert.True(play.PlayUntil(() => Game.control.score > 0, 60));
         Assert.True(Game.control.score == Game.control.addCoins - coins);
+        play.Do("key escape", "wait 1", "press Arcade GoToMainMenu", "wait 2");
+        Assert.Equal((20, saved), (Game.control.level, File.ReadAllText(board)));
+        play.Do("press MainMenu ChangeScene", "wait 2", "press MapControll EndlessMode", "wait 2");
         Assert.True(play.PlayUntil(() => Arcade.arcade.endlessZone == 2, 900));
         Assert.Equal(5, Arcade.arcade.creationData[0]);
         Assert.Equal(0.8f, Arcade.arcade.speed);

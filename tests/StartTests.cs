@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -15,6 +16,7 @@ public class StartTests
         Assert.Equal("Main Menu", play.Scene);
         Assert.Equal(12, Game.control.level);
         Assert.Equal(300000, Game.control.addCoins);
+        Assert.Equal(-2, Game.control.currentRow);
         play.Do("press Fader LoadNextLevel Shop", "wait 2", "press MainShop PreUpgrade 2", "wait 1");
         play.Start().ToMenu(null);
         Assert.Equal(1, Game.control.addShield);
@@ -84,7 +86,11 @@ public class StartTests
     public void LevelTakesSpeedTargetAndBlockKindsFromItsRow()
     {
         using var play = new Play();
-        play.ToLevel(25);
+        CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try { play.ToLevel(25); } finally { CultureInfo.CurrentCulture = culture; }
         Assert.Equal(1.34f, Arcade.arcade.speed, 2);
         Assert.True(play.Shows("Progress 0/23"));
         Assert.Equal(new[] { 5, 0, 0, 8, 100, 10, 8, 8, 6, 6, 0, 8 }, Arcade.arcade.creationData);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -27,6 +28,19 @@ public class TutorialTests
         Assert.True(play.PlayUntil(() => creator.mainStatus == 4, 60));
         Assert.True(play.PlayUntil(() => creator.mainStatus == 5, 120));
         Assert.Equal(3, creator.popUpStatus);
+        // Each item keeps one timer of its own, so drops come no faster as the tutorial goes on.
+        var drops = new HashSet<GameObject>();
+        int Dropped(string name, float seconds = 0)
+        {
+            for (int i = 0; i < seconds * 50; i++)
+            {
+                play.Do("wait 0.02");
+                drops.UnionWith(Engine.Objects.Where(o => o.name.EndsWith("Pick(Clone)")));
+            }
+            return drops.Count(o => o.name == name);
+        }
+        Assert.InRange(Dropped("starPick(Clone)", 30), 1, 10);
+        Assert.InRange(Dropped("energyPick(Clone)"), 1, 2);
 
         string[] items = { "coinPick(Clone)", "energyPick(Clone)", "starPick(Clone)" };
         for (int i = 0; i < 120 && creator.mainStatus == 5; i++)
@@ -36,6 +50,7 @@ public class TutorialTests
             else play.Do($"down {item.transform.position.x} {item.transform.position.y}", "up");
         }
         Assert.Equal(6, creator.mainStatus);
+        Assert.InRange(Dropped("bombPick(Clone)", 25), 1, 3);
         Assert.True(play.PlayUntil(() => GameObject.Find("bombPick(Clone)") != null, 20));
         GameObject bomb = GameObject.Find("bombPick(Clone)");
         play.Do($"down {bomb.transform.position.x} {bomb.transform.position.y}", "move 2 1", "up", "wait 0.5");
