@@ -1,12 +1,12 @@
 using UnityEngine;
 
 public class CoinControll : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public ParticleSystem burst;
 	public GameObject coinText;
 	private GameObject scoreObject;
 		
-	//---------рабочие методы------------
+	//---------methods------------
 
 	void Start ()
 	{

@@ -5,14 +5,14 @@ using UnityEngine.UI;
 /// Slider-backed energy bar; reaching zero ends the run once and loads the Game Over scene.
 /// </summary>
 public class EnergyBar : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public Image fill;
 	public Slider progress;
 	public AudioSource music;
 	public GameObject fader;
 	bool finish;
 
-	//---------рабочие процедуры---------
+	//---------methods---------
 
 	public void DecEnergy (float val) 
 	{ 

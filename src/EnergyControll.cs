@@ -2,10 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class EnergyControll : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public ParticleSystem burst;
 
-	//---------рабочие методы------------
+	//---------methods------------
 
 	void Update () {
 		if (gameObject.transform.position.y < - 5)

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class GameOver : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public GameObject fader;
 	public Text unlimited;
 	public Text btnContShop;
@@ -10,7 +10,7 @@ public class GameOver : MonoBehaviour {
 	public Text score;
 	int life;
 
-	//---------рабочие методы------------
+	//---------methods------------
 
 	void Awake ()
 	{
@@ -40,7 +40,7 @@ public class GameOver : MonoBehaviour {
 			panelEndlessOver.SetActive(true);
 			score.text = Game.control.score.ToString();
 
-			// сохраняем данные для use в меню
+			// keep the run's score for use in the menu
 			int temp = Game.control.score;
 			// Main data is reloaded first, so the score is taken beforehand and added to the
 			// reloaded coins.
@@ -106,7 +106,7 @@ public class GameOver : MonoBehaviour {
 				Debug.Log ("Fail to delete file"); 
 			}
 
-			// удаляем из PlayerPrefs	
+			// remove it from PlayerPrefs	
 			PlayerPrefs.DeleteKey("b_" + Game.control.profiles[0]);
 
 			Game.control.SaveGame();

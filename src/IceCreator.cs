@@ -4,13 +4,13 @@ using UnityEngine;
 /// Three stacked ice layers fade out as the block's shield drops, two shield points per layer.
 /// </summary>
 public class IceCreator : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public GameObject[] iceList;
 	public GameObject[] ice = new GameObject[3];
 	public GameObject touchCtrl;
 	float iceAlpha;
 
-	//---------рабочие методы------------
+	//---------methods------------
 
 	public void Create()
 	{

@@ -5,13 +5,13 @@ using UnityEngine.UI;
 /// Six metal sprites show the shield in whole steps while a sonic tick wears it down each second.
 /// </summary>
 public class MetalCreator : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public GameObject[] metalList;
 	public ParticleSystem metalBreak;
 	public GameObject[] metal = new GameObject[6];
 	Slider gunPosition;
 
-	//---------рабочие методы------------
+	//---------methods------------
 
 	public void Create()
 	{

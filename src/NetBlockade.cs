@@ -3,13 +3,13 @@ using UnityEngine.UI;
 using System.Collections;
 
 public class NetBlockade : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public Image sliderGun;
 	public Animator netAnim;
 	public SpriteRenderer blinkEye;
 
 	float timeOut;
-	//---------рабочие методы------------
+	//---------methods------------
 
 	public void ActivateNet()
 	{

@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class NetCreator : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public GameObject netList;
 	public GameObject netBase;
 	
-	//---------рабочие методы------------
+	//---------methods------------
 
 	public void Create()
 	{

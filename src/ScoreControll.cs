@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 
 public class ScoreControll : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public int tempScore;
 	public GameObject zoneText;
 	public ParticleSystem zoneParticle;
@@ -50,7 +50,7 @@ public class ScoreControll : MonoBehaviour {
 	
 	Text text;
 	
-	//---------рабочие методы------------
+	//---------methods------------
 	
 	void Start () 
 	{
@@ -83,7 +83,7 @@ public class ScoreControll : MonoBehaviour {
 				stopCount = false;
 			}
 
-			// для ачивмента
+			// for the achievement
 			if (Game.control.score >= 1000000 && Game.control.levelScore < 1000000)
 			{
 				Game.control.levelScore = 1000000;

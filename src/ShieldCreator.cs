@@ -4,12 +4,12 @@ using UnityEngine;
 /// Six shield sprites show the remaining shield in whole steps; breaking the last grants a combo.
 /// </summary>
 public class ShieldCreator : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public GameObject[] shieldList;
 	public ParticleSystem shieldBreak;
 	public GameObject[] shieldObj = new GameObject[6];
 
-	//---------рабочие методы------------
+	//---------methods------------
 
 
 	public void Create()

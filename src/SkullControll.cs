@@ -1,10 +1,10 @@
 using UnityEngine;
 
 public class SkullControll : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public ParticleSystem burst;
 
-	//---------рабочие методы------------
+	//---------methods------------
 
 	void Update () {
 		if (gameObject.transform.position.y < - 5)

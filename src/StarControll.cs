@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class StarControll : MonoBehaviour {
-	//------------описание переменных--------
+	//------------variables--------
 	public ParticleSystem burst;
 	public GameObject starText;
 
-	//---------рабочие методы------------
+	//---------methods------------
 
 	void Start ()
 	{
