@@ -6,7 +6,6 @@ using System.Xml;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 /// <summary>
@@ -304,8 +303,7 @@ public class Arcade : MonoBehaviour {
             // Loads saved main data straight from PlayerPrefs so the level -1 run's progress does
             // not replace the stored profile state.
             if (PlayerPrefs.HasKey("mainData")) {
-                DatMain loadGame = new DatMain();
-                loadGame = DatManager.Load<DatMain>("mainData");
+                DatMain loadGame = DatManager.Load<DatMain>("mainData");
                 Game.control.levelScore = loadGame.levelScore;
                 Game.control.score = loadGame.totalScore;
                 Game.control.highScore = loadGame.highScore;
@@ -425,10 +423,9 @@ public class Arcade : MonoBehaviour {
         // The board is written only mid-level, at status 1. The file is named per profile and
         // holds the serialized DefBlock list.
         if(Game.control.status == 1){
-            string saveData = string.Empty;
             List<DefBlock> saveBlocks;
             GameObject.Find("Creator").GetComponent<BlockCreator>().FillSaveBlocks(out saveBlocks);
-            saveData = DatManager.Save(saveBlocks);
+            string saveData = DatManager.Save(saveBlocks);
             string path = Application.persistentDataPath;
             string fileName = "b_" + Game.control.profiles[0] + ".txt";
             string saveFile = path + "/"+fileName;
@@ -442,8 +439,7 @@ public class Arcade : MonoBehaviour {
         string loadFile = path + "/" + fileName;
         if(File.Exists(loadFile)){
             string loadData = File.ReadAllText(loadFile);
-            List<DefBlock> loadBlocks = new List<DefBlock>();
-            loadBlocks = DatManager.Load<List<DefBlock>>(loadData);
+            List<DefBlock> loadBlocks = DatManager.Load<List<DefBlock>>(loadData);
             GameObject.Find("Creator").GetComponent<BlockCreator>().CreateSavedBlocks(loadBlocks);
         }
     }
@@ -564,15 +560,13 @@ public class Arcade : MonoBehaviour {
     void CreateCoin() {
         // Timers keep firing while paused; this check only skips the spawn itself.
         if (!Game.control.pause) {
-            Object pickUp;
-            pickUp = Instantiate(coinPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2), Quaternion.identity);
+            Instantiate(coinPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2), Quaternion.identity);
         }
     }
 
     void CreateEnergy() {
         if (!Game.control.pause) {
-            Object pickUp;
-            pickUp = Instantiate(energyPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2.3f), Quaternion.identity);
+            Instantiate(energyPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2.3f), Quaternion.identity);
         }
 
         // Rescheduled even while paused, so the chain keeps going.
@@ -581,8 +575,7 @@ public class Arcade : MonoBehaviour {
 
     void CreateBomb() {
         if (!Game.control.pause) {
-            Object pickUp;
-            pickUp = Instantiate(bombPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -1.15f), Quaternion.identity);
+            Instantiate(bombPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -1.15f), Quaternion.identity);
         }
 
         if (Game.control.level == 5) Invoke("CreateBomb", 8f);
@@ -591,16 +584,14 @@ public class Arcade : MonoBehaviour {
 
     void CreateStar() {
         if (!Game.control.pause) {
-            Object pickUp;
-            pickUp = Instantiate(starPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2), Quaternion.identity);
+            Instantiate(starPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2), Quaternion.identity);
         }
         Invoke("CreateStar", Random.Range(1f, 10f));
     }
 
     void CreateSkull() {
         if (!Game.control.pause) {
-            Object pickUp;
-            pickUp = Instantiate(skullPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2f), Quaternion.identity);
+            Instantiate(skullPick, new Vector3(Random.Range(0.2f, 3.8f), 8, -2f), Quaternion.identity);
         }
         // Integer division sets the skull gap. At level 40 it is 8 to 16 s; at level 200 both ends
         // reach 0, so skulls come every frame.

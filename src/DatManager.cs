@@ -27,12 +27,11 @@ public static class DatManager {
 
 	public static string  EncryptDecrypt (string textToEncrypt)
 	{
-		var inSb = new StringBuilder(textToEncrypt);
 		var outSb = new StringBuilder(textToEncrypt.Length);
 		char c;
 		for (int i = 0; i < textToEncrypt.Length; i++)
 		{
-			c = inSb[i];
+			c = textToEncrypt[i];
 			c = (char)(c ^ key);
 			outSb.Append(c);
 		}

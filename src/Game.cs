@@ -257,8 +257,7 @@ public class Game : MonoBehaviour {
 		// main player and game variables load
 		if(PlayerPrefs.HasKey ("settingsNew"))
 		{	
-			DatSettings datManager = new DatSettings();
-			datManager = DatManager.Load<DatSettings> (PlayerPrefs.GetString ("settingsNew"));
+			DatSettings datManager = DatManager.Load<DatSettings> (PlayerPrefs.GetString ("settingsNew"));
 		
 			musicVol = datManager.musicVolume;
 			sfxVol = datManager.sfxVolume;
@@ -276,8 +275,7 @@ public class Game : MonoBehaviour {
 			if(System.IO.File.Exists(finalPath))
 			{
 				string datsave = System.IO.File.ReadAllText(finalPath);
-				DatList datManagerS = new DatList();
-				datManagerS = DatManager.Load<DatList>(datsave);
+				DatList datManagerS = DatManager.Load<DatList>(datsave);
 				
 				levelScore = datManagerS.datMain.levelScore;
 				score = datManagerS.datMain.totalScore;
@@ -351,7 +349,6 @@ public class Game : MonoBehaviour {
 
 	public void SaveGame()
 	{
-		string data = string.Empty; 
 		DatList datManager = new DatList();
 
 		datManager.datMain.levelScore = control.levelScore;
@@ -398,7 +395,7 @@ public class Game : MonoBehaviour {
 			datManager.datAchievement.milioner = false;
 		}
 
-		data = DatManager.Save (datManager);
+		string data = DatManager.Save (datManager);
 		
 		string path = Application.persistentDataPath;
 		string fname = profiles[0] + ".txt";

@@ -12,8 +12,6 @@ public class TileCreator : MonoBehaviour
     public int colorMax = 4;
     public ParticleSystem[] tParticle;
     private int colorBroken;
-    
-    public TileCreator(){}
 
     public void Create(int col, int row)
     {
@@ -31,7 +29,6 @@ public class TileCreator : MonoBehaviour
         }
 
         BlockCreator creatorCtrl = GameObject.Find("Creator").GetComponent<BlockCreator>();
-        TutorialBlockCreator tutCreatorCtrl = GameObject.Find("Creator").GetComponent<TutorialBlockCreator>();
 
         if (Game.control.level == 1 || Game.control.level == 2)
         {

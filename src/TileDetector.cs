@@ -4,8 +4,6 @@ public class TileDetector : MonoBehaviour
 {
 	public int tileColor;
 
-	public TileDetector(){}
-
     /// <summary>
     /// Checks whether the neighbour on side tAng (0 up, 1 left, 2 down, 3 right) shows the same
     /// colour on its facing side. Returns 0 for no match, 1 when the neighbour was destroyed, 2
