@@ -264,7 +264,7 @@ public class Arcade : MonoBehaviour {
 
     public void PauseGame() {
         // The shop button is hidden below level 5 so early levels cannot reach the shop mid-level.
-        shopBtn.SetActive(Game.control.level < 5 ? false : true);
+        shopBtn.SetActive(Game.control.level >= 5);
         boostBtn.GetComponent<Button>().interactable = false;
         slowBtn.GetComponent<Button>().interactable = false;
         // Time.timeScale 0 halts physics and time-scaled motion. Invoke timers also use scaled

@@ -222,7 +222,7 @@ public class BlockCreator : MonoBehaviour
 			
 				// New blocks go to a random column among the lowest ones; early levels force
 				// columns 1 to 3 for the first three waves.
-				int lft = Mathf.RoundToInt(minBlock[Random.Range(0,minBlock.Count)]);
+				int lft = minBlock[Random.Range(0,minBlock.Count)];
 
 				if(Game.control.level < 9)
 				{

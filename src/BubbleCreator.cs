@@ -9,7 +9,7 @@ public class BubbleCreator : MonoBehaviour
 	
 	public void Create()
 	{
-		GameObject bubbleBill = Instantiate(bubbleList) as GameObject;
+		GameObject bubbleBill = Instantiate(bubbleList);
 		bubbleBill.transform.parent = transform.FindChild("Roto");
 		bubbleBill.transform.localPosition = new Vector3(0,0,0);
 		bubbleBill.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);

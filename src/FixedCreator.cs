@@ -7,7 +7,7 @@ public class FixedCreator : MonoBehaviour {
 	public void Create()
 	{
 		// The bolt sits under the Roto child, 0.1 in front of the block.
-		boltBlock = (GameObject)Instantiate(boltHead);
+		boltBlock = Instantiate(boltHead);
 		boltBlock.transform.parent = transform.FindChild("Roto");
 		boltBlock.transform.localPosition = new Vector3(0, 0, - 0.1f);
 	}

@@ -16,7 +16,7 @@ public class IceCreator : MonoBehaviour {
 	{
 		for (int i = 0; i < 3; i ++)
 		{
-			GameObject temp = (GameObject)Instantiate(iceList[i]);
+			GameObject temp = Instantiate(iceList[i]);
 			temp.transform.parent = transform.FindChild("Roto");
 			// Layers are spaced 0.02 apart in depth so they don't z-fight.
 			temp.transform.localPosition = new Vector3(0, 0, i * 0.02f);

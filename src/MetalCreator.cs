@@ -18,7 +18,7 @@ public class MetalCreator : MonoBehaviour {
 		gunPosition = Arcade.arcade.sonicGun.GetComponent<Slider>();
 		for (int i = 0; i < 6; i ++)
 		{
-			GameObject temp = (GameObject)Instantiate(metalList[i]);
+			GameObject temp = Instantiate(metalList[i]);
 			temp.transform.parent = transform.FindChild("Roto");
 			temp.transform.localPosition = new Vector3(0, 0, 0f);
 			// Clamp01(1 - i) leaves only the first sprite visible at start.

@@ -48,15 +48,15 @@ public class NetBlockade : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.6f);
 		blinkEye.color = new Color (1,1,1,1);
-		yield return new WaitForSeconds(0.1f);;
+		yield return new WaitForSeconds(0.1f);
 		blinkEye.color = new Color (1,1,1,0);
 		yield return new WaitForSeconds(0.6f);
 		blinkEye.color = new Color (1,1,1,1);
-		yield return new WaitForSeconds(0.1f);;
+		yield return new WaitForSeconds(0.1f);
 		blinkEye.color = new Color (1,1,1,0);
 		yield return new WaitForSeconds(1f);
 		blinkEye.color = new Color (1,1,1,1);
-		yield return new WaitForSeconds(0.1f);;
+		yield return new WaitForSeconds(0.1f);
 		blinkEye.color = new Color (1,1,1,0);
 	}
 }

@@ -9,7 +9,7 @@ public class NetCreator : MonoBehaviour {
 
 	public void Create()
 	{
-		GameObject temp = (GameObject)Instantiate(netList);
+		GameObject temp = Instantiate(netList);
 		temp.transform.parent = transform.FindChild("Roto");
 		temp.transform.localPosition = new Vector3(0, 0, 0f);
 		temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, 1);

@@ -158,9 +158,9 @@ public class ProfileControll : MonoBehaviour
 			}
 		}
 		//===BUTTONS ENABLE AND DISABLE===
-		btnNew.gameObject.SetActive(Game.control.profiles.Count < 6 ? true : false);
+		btnNew.gameObject.SetActive(Game.control.profiles.Count < 6);
 		// Delete is hidden when only one profile is left, so profiles[0] stays valid for the label
 		// and for DeleteProfile.
-		btnDel.gameObject.SetActive(Game.control.profiles.Count > 1 ? true : false);
+		btnDel.gameObject.SetActive(Game.control.profiles.Count > 1);
 	}
 }

@@ -82,7 +82,7 @@ public class Settings : MonoBehaviour {
 		else if(vibro.isOn && !Screen.fullScreen)
 		{
 			// Entering fullscreen uses the display's current resolution.
-			Screen.SetResolution((int)Screen.currentResolution.width, (int)Screen.currentResolution.height, vibro.isOn);
+			Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, vibro.isOn);
 		}
 	}
 }

@@ -16,7 +16,7 @@ public class ShieldCreator : MonoBehaviour {
 	{
 		for (int i = 0; i < 6; i ++)
 		{
-			GameObject temp = (GameObject)Instantiate(shieldList[i]);
+			GameObject temp = Instantiate(shieldList[i]);
 			temp.transform.parent = transform.FindChild("Roto");
 			temp.transform.localPosition = new Vector3(0, 0, - 0.1f);
 			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(5 - i - 4));

@@ -9,7 +9,7 @@ public class StoneCreator : MonoBehaviour {
 	{
 		for (int i = 0; i < 6; i ++)
 		{
-			GameObject temp = (GameObject)Instantiate(stoneList[i]);
+			GameObject temp = Instantiate(stoneList[i]);
 			temp.transform.parent = transform.FindChild("Roto");
 			temp.transform.localPosition = new Vector3(0, 0, 0f);
 			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(5 - i - 4));

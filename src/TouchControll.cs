@@ -330,7 +330,7 @@ public class TouchControll : MonoBehaviour
             {
                 Game.control.SwitchSprite(3);
                 // With addHamer 0 each tap takes 3/6 = 0.5 shield.
-                mainBlock.GetComponent<BlockControll>().shield -= 3.0f / (6.0f - (Game.control.addHamer * 1));
+                mainBlock.GetComponent<BlockControll>().shield -= 3.0f / (6.0f - Game.control.addHamer);
                 mainBlock.GetComponent<StoneCreator>().BreakeStone();
                 tapStoneSprite.color = new Color(1, 1, 1, 1);
                 tapStoneFlag = true;
