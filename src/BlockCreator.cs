@@ -307,7 +307,7 @@ public class BlockCreator : MonoBehaviour
 		tBlock = new List<DefBlock>();
 	
 		// For all cols.
-		for(int currCol = 0; currCol < 5; currCol++)
+		for(int currCol = 0; currCol < column.Length; currCol++)
 		{
 			if(column[currCol].Count > 0)
 			{			
@@ -324,7 +324,7 @@ public class BlockCreator : MonoBehaviour
 					{
 						// Fill all tiles Id's.
 						TileCreator	tCreator = cBlock.GetComponent<TileCreator>();
-						for(int tileLoop = 0; tileLoop < 4; tileLoop++)
+						for(int tileLoop = 0; tileLoop < tempBlock.tile.Length; tileLoop++)
 						{
 							tempBlock.tile[tileLoop] = tCreator.tile[tileLoop].GetComponent<TileDetector>().tileColor;							
 						}						
@@ -389,7 +389,7 @@ public class BlockCreator : MonoBehaviour
 	
 	public void SortBlock()
 	{
-		for(int colIter = 0; colIter < 5;colIter++)
+		for(int colIter = 0; colIter < column.Length;colIter++)
 		{
 			for(int rowIter = 0; rowIter < column[colIter].Count;rowIter++)
 			{

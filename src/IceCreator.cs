@@ -14,7 +14,7 @@ public class IceCreator : MonoBehaviour {
 
 	public void Create()
 	{
-		for (int i = 0; i < 3; i ++)
+		for (int i = 0; i < ice.Length; i ++)
 		{
 			GameObject temp = Instantiate(iceList[i]);
 			temp.transform.parent = transform.FindChild("Roto");

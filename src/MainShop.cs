@@ -43,7 +43,7 @@ public class MainShop : MonoBehaviour {
 		upgrade [4] = Game.control.addHamer;
 		upgrade [5] = Game.control.addNet;
 
-		for(int i = 0; i < 6; i++)
+		for(int i = 0; i < upgrade.Length; i++)
 		{
 			//UPDATE INFO SECTION OF STORE
 			if (upgrade[i] == 5)
@@ -138,7 +138,7 @@ public class MainShop : MonoBehaviour {
 
 		// All six items at level 5 add up to 30, which triggers the achievement.
 		int globalUpgrade = 0;
-		for(int i = 0; i < 6; i++)
+		for(int i = 0; i < upgrade.Length; i++)
 		{
 			globalUpgrade += upgrade[i];
 		}

@@ -16,13 +16,13 @@ public class MetalCreator : MonoBehaviour {
 	public void Create()
 	{
 		gunPosition = Arcade.arcade.sonicGun.GetComponent<Slider>();
-		for (int i = 0; i < 6; i ++)
+		for (int i = 0; i < metal.Length; i ++)
 		{
 			GameObject temp = Instantiate(metalList[i]);
 			temp.transform.parent = transform.FindChild("Roto");
 			temp.transform.localPosition = new Vector3(0, 0, 0f);
 			// Clamp01(1 - i) leaves only the first sprite visible at start.
-			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(5 - i - 4));
+			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(1 - i));
 			metal[i] = temp;
 		}
 		// The first tick comes half a second after creation.

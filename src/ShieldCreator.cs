@@ -14,12 +14,12 @@ public class ShieldCreator : MonoBehaviour {
 
 	public void Create()
 	{
-		for (int i = 0; i < 6; i ++)
+		for (int i = 0; i < shieldObj.Length; i ++)
 		{
 			GameObject temp = Instantiate(shieldList[i]);
 			temp.transform.parent = transform.FindChild("Roto");
 			temp.transform.localPosition = new Vector3(0, 0, - 0.1f);
-			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(5 - i - 4));
+			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(1 - i));
 			shieldObj[i] = temp;
 		}
 	}

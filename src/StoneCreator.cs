@@ -7,12 +7,12 @@ public class StoneCreator : MonoBehaviour {
 
 	public void Create()
 	{
-		for (int i = 0; i < 6; i ++)
+		for (int i = 0; i < stone.Length; i ++)
 		{
 			GameObject temp = Instantiate(stoneList[i]);
 			temp.transform.parent = transform.FindChild("Roto");
 			temp.transform.localPosition = new Vector3(0, 0, 0f);
-			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(5 - i - 4));
+			temp.GetComponent<SpriteRenderer>().color = new Color(1,1,1, Mathf.Clamp01(1 - i));
 			stone[i] = temp;
 		}
 	}

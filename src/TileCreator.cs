@@ -38,7 +38,7 @@ public class TileCreator : MonoBehaviour
             {
                 if (Arcade.arcade.tutProgress == 1)
                 {
-                    for (int i=0; i<4; i++)
+                    for (int i=0; i<tile.Length; i++)
                     {
                         int color = i;
 
@@ -55,7 +55,7 @@ public class TileCreator : MonoBehaviour
                 {
                     // Copies the block at column 1, row 0 with its colours shifted one place, so
                     // tile i takes that block's tile i+1 (i=3 takes tile 0).
-                    for (int i=0; i<4; i++)
+                    for (int i=0; i<tile.Length; i++)
                     {
                         int next = i + 1;
                         if (next == 4) next = 0;
@@ -75,7 +75,7 @@ public class TileCreator : MonoBehaviour
 
         // Random colours, except that a side facing an existing tiled neighbour is kept from
         // matching it, so a new block never clears on arrival.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < tile.Length; i++)
         {
             int color = Random.Range(0, colorMax);
             // Left side (index 1) faces the neighbour's right tile (index 3).
@@ -135,7 +135,7 @@ public class TileCreator : MonoBehaviour
     /// </summary>
     public void ReCreate (int[] reTile)
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < tile.Length; i++)
         {
             GameObject oneTile = Instantiate(tileList[reTile[i]]);
             oneTile.GetComponent<TileDetector>().tileColor = reTile[i];
