@@ -257,15 +257,15 @@ public class Game : MonoBehaviour {
 		// main player and game variables load
 		if(PlayerPrefs.HasKey ("settingsNew"))
 		{	
-			DatSettings datManager = DatManager.Load<DatSettings> (PlayerPrefs.GetString ("settingsNew"));
+			DatSettings datSettings = DatManager.Load<DatSettings> (PlayerPrefs.GetString ("settingsNew"));
 		
-			musicVol = datManager.musicVolume;
-			sfxVol = datManager.sfxVolume;
-			vibration = datManager.vibrate;
-			gameLanguage = datManager.language;
-			profiles = datManager.profiles;
-			bestScore = datManager.bestScore;
-			bestName = datManager.bestName;
+			musicVol = datSettings.musicVolume;
+			sfxVol = datSettings.sfxVolume;
+			vibration = datSettings.vibrate;
+			gameLanguage = datSettings.language;
+			profiles = datSettings.profiles;
+			bestScore = datSettings.bestScore;
+			bestName = datSettings.bestName;
 			
 			string path = Application.persistentDataPath;
 			string fname = profiles[0] + ".txt";
@@ -275,48 +275,48 @@ public class Game : MonoBehaviour {
 			if(System.IO.File.Exists(finalPath))
 			{
 				string datsave = System.IO.File.ReadAllText(finalPath);
-				DatList datManagerS = DatManager.Load<DatList>(datsave);
+				DatList datList = DatManager.Load<DatList>(datsave);
 				
-				levelScore = datManagerS.datMain.levelScore;
-				score = datManagerS.datMain.totalScore;
-				highScore = datManagerS.datMain.highScore;
-				level = datManagerS.datMain.level;
-				status = datManagerS.datMain.status;
-				progress = datManagerS.datMain.progress;
-				energy = datManagerS.datMain.energy;
-				endlessMode = datManagerS.datMain.endlessMode;
-				wrongTurn = datManagerS.datMain.wrongTurn;
-				bombExplode = datManagerS.datMain.bombExplode;
-				checkPointScore = datManagerS.datMain.checkPointScore;
-				checkPointLevel = datManagerS.datMain.checPointLevel;
+				levelScore = datList.datMain.levelScore;
+				score = datList.datMain.totalScore;
+				highScore = datList.datMain.highScore;
+				level = datList.datMain.level;
+				status = datList.datMain.status;
+				progress = datList.datMain.progress;
+				energy = datList.datMain.energy;
+				endlessMode = datList.datMain.endlessMode;
+				wrongTurn = datList.datMain.wrongTurn;
+				bombExplode = datList.datMain.bombExplode;
+				checkPointScore = datList.datMain.checkPointScore;
+				checkPointLevel = datList.datMain.checPointLevel;
 
-				addCoins = datManagerS.datUpgrade.coins;
-				addGloves = datManagerS.datUpgrade.gloves;
-				addBarbedWire = datManagerS.datUpgrade.barbedWire;
-				addMetalGun = datManagerS.datUpgrade.metalGun;
-				addTripleCoins = datManagerS.datUpgrade.tripleCoin;
-				addUnlimitedGloves = datManagerS.datUpgrade.unlimitedGloves;
-				addBomb = datManagerS.datUpgrade.bomb;
-				addEnergy = datManagerS.datUpgrade.energy;
-				addShield = datManagerS.datUpgrade.shield;
-				addHot = datManagerS.datUpgrade.hot;
-				addHamer = datManagerS.datUpgrade.hamer;
-				addNet = datManagerS.datUpgrade.net;
+				addCoins = datList.datUpgrade.coins;
+				addGloves = datList.datUpgrade.gloves;
+				addBarbedWire = datList.datUpgrade.barbedWire;
+				addMetalGun = datList.datUpgrade.metalGun;
+				addTripleCoins = datList.datUpgrade.tripleCoin;
+				addUnlimitedGloves = datList.datUpgrade.unlimitedGloves;
+				addBomb = datList.datUpgrade.bomb;
+				addEnergy = datList.datUpgrade.energy;
+				addShield = datList.datUpgrade.shield;
+				addHot = datList.datUpgrade.hot;
+				addHamer = datList.datUpgrade.hamer;
+				addNet = datList.datUpgrade.net;
 
-				fileDate = datManagerS.datAchievement.dateTime;
+				fileDate = datList.datAchievement.dateTime;
 
 		
-				comboGod = datManagerS.datAchievement.comboGod;
-				addicted = datManagerS.datAchievement.addicted;
-				sghMaster = datManagerS.datAchievement.sghMaster;
-				perfectPerson = datManagerS.datAchievement.perfectPerson;
-				currentPerson = datManagerS.datAchievement.currentPerson;
-				currentRow = datManagerS.datAchievement.currentRow;
-				theCleaner = datManagerS.datAchievement.theCleaner;
-				rotoBoss1st = datManagerS.datAchievement.rotoBoss1st;
-				rotoBoss2nd = datManagerS.datAchievement.rotoBoss2nd;
-				rotoBoss3rd = datManagerS.datAchievement.rotoBoss3rd;
-				rotoBoss4th = datManagerS.datAchievement.rotoBoss4th;
+				comboGod = datList.datAchievement.comboGod;
+				addicted = datList.datAchievement.addicted;
+				sghMaster = datList.datAchievement.sghMaster;
+				perfectPerson = datList.datAchievement.perfectPerson;
+				currentPerson = datList.datAchievement.currentPerson;
+				currentRow = datList.datAchievement.currentRow;
+				theCleaner = datList.datAchievement.theCleaner;
+				rotoBoss1st = datList.datAchievement.rotoBoss1st;
+				rotoBoss2nd = datList.datAchievement.rotoBoss2nd;
+				rotoBoss3rd = datList.datAchievement.rotoBoss3rd;
+				rotoBoss4th = datList.datAchievement.rotoBoss4th;
 
 				DateTime dtN = DateTime.Today;		
 				TimeSpan ts = dtN - fileDate;
@@ -338,8 +338,8 @@ public class Game : MonoBehaviour {
 				}
 				fileDate = DateTime.Today;
 				
-				datManagerS.datAchievement.dateTime = DateTime.Today;
-				datManagerS.datAchievement.addicted = addicted;
+				datList.datAchievement.dateTime = DateTime.Today;
+				datList.datAchievement.addicted = addicted;
 				
 				SaveGame();
 				
@@ -349,53 +349,53 @@ public class Game : MonoBehaviour {
 
 	public void SaveGame()
 	{
-		DatList datManager = new DatList();
+		DatList datList = new DatList();
 
-		datManager.datMain.levelScore = control.levelScore;
-		datManager.datMain.totalScore = control.score;
-		datManager.datMain.highScore = control.highScore;
-		datManager.datMain.level = control.level;
-		datManager.datMain.status = control.status;
-		datManager.datMain.progress = control.progress;
-		datManager.datMain.energy = control.energy;
-		datManager.datMain.endlessMode = endlessMode;
-		datManager.datMain.wrongTurn = wrongTurn;
-		datManager.datMain.bombExplode = bombExplode;
-		datManager.datMain.checkPointScore = checkPointScore;
-		datManager.datMain.checPointLevel = checkPointLevel;
+		datList.datMain.levelScore = control.levelScore;
+		datList.datMain.totalScore = control.score;
+		datList.datMain.highScore = control.highScore;
+		datList.datMain.level = control.level;
+		datList.datMain.status = control.status;
+		datList.datMain.progress = control.progress;
+		datList.datMain.energy = control.energy;
+		datList.datMain.endlessMode = endlessMode;
+		datList.datMain.wrongTurn = wrongTurn;
+		datList.datMain.bombExplode = bombExplode;
+		datList.datMain.checkPointScore = checkPointScore;
+		datList.datMain.checPointLevel = checkPointLevel;
 
-		datManager.datUpgrade.coins = control.addCoins;
-		datManager.datUpgrade.gloves = control.addGloves;
-		datManager.datUpgrade.barbedWire = control.addBarbedWire;
-		datManager.datUpgrade.metalGun = control.addMetalGun;
-		datManager.datUpgrade.tripleCoin = control.addTripleCoins;
-		datManager.datUpgrade.unlimitedGloves = control.addUnlimitedGloves;
-		datManager.datUpgrade.bomb = control.addBomb;
-		datManager.datUpgrade.energy = control.addEnergy;
-		datManager.datUpgrade.shield = control.addShield;
-		datManager.datUpgrade.hot = control.addHot;
-		datManager.datUpgrade.hamer = control.addHamer;
-		datManager.datUpgrade.net = control.addNet;
+		datList.datUpgrade.coins = control.addCoins;
+		datList.datUpgrade.gloves = control.addGloves;
+		datList.datUpgrade.barbedWire = control.addBarbedWire;
+		datList.datUpgrade.metalGun = control.addMetalGun;
+		datList.datUpgrade.tripleCoin = control.addTripleCoins;
+		datList.datUpgrade.unlimitedGloves = control.addUnlimitedGloves;
+		datList.datUpgrade.bomb = control.addBomb;
+		datList.datUpgrade.energy = control.addEnergy;
+		datList.datUpgrade.shield = control.addShield;
+		datList.datUpgrade.hot = control.addHot;
+		datList.datUpgrade.hamer = control.addHamer;
+		datList.datUpgrade.net = control.addNet;
 
-		datManager.datAchievement.dateTime = fileDate ;
-		datManager.datAchievement.comboGod = control.comboGod;
-		datManager.datAchievement.addicted = control.addicted;
-		datManager.datAchievement.sghMaster = control.sghMaster;
-		datManager.datAchievement.perfectPerson = control.perfectPerson;
-		datManager.datAchievement.theCleaner = control.theCleaner;
-		datManager.datAchievement.rotoBoss1st = control.rotoBoss1st;
-		datManager.datAchievement.rotoBoss2nd = control.rotoBoss2nd;
-		datManager.datAchievement.rotoBoss3rd = control.rotoBoss3rd;
-		datManager.datAchievement.rotoBoss4th = control.rotoBoss4th;
-		datManager.datAchievement.milioner = true;
-		datManager.datAchievement.currentPerson = control.currentPerson;
-		datManager.datAchievement.currentRow = control.currentRow;
+		datList.datAchievement.dateTime = fileDate ;
+		datList.datAchievement.comboGod = control.comboGod;
+		datList.datAchievement.addicted = control.addicted;
+		datList.datAchievement.sghMaster = control.sghMaster;
+		datList.datAchievement.perfectPerson = control.perfectPerson;
+		datList.datAchievement.theCleaner = control.theCleaner;
+		datList.datAchievement.rotoBoss1st = control.rotoBoss1st;
+		datList.datAchievement.rotoBoss2nd = control.rotoBoss2nd;
+		datList.datAchievement.rotoBoss3rd = control.rotoBoss3rd;
+		datList.datAchievement.rotoBoss4th = control.rotoBoss4th;
+		datList.datAchievement.milioner = true;
+		datList.datAchievement.currentPerson = control.currentPerson;
+		datList.datAchievement.currentRow = control.currentRow;
 		if(control.highScore<1000000)
 		{
-			datManager.datAchievement.milioner = false;
+			datList.datAchievement.milioner = false;
 		}
 
-		string data = DatManager.Save (datManager);
+		string data = DatManager.Save (datList);
 		
 		string path = Application.persistentDataPath;
 		string fname = profiles[0] + ".txt";
@@ -409,17 +409,17 @@ public class Game : MonoBehaviour {
 	// this function saves main variables for the game to PlayerPrefs
 	public void SaveSettings()
 	{
-		DatSettings datManager = new DatSettings();
+		DatSettings datSettings = new DatSettings();
 		
-		datManager.musicVolume = control.musicVol;
-		datManager.sfxVolume = control.sfxVol;
-		datManager.vibrate = control.vibration;
-		datManager.language = control.gameLanguage;
-		datManager.profiles = control.profiles;
-		datManager.bestScore = bestScore;
-		datManager.bestName = bestName;
+		datSettings.musicVolume = control.musicVol;
+		datSettings.sfxVolume = control.sfxVol;
+		datSettings.vibrate = control.vibration;
+		datSettings.language = control.gameLanguage;
+		datSettings.profiles = control.profiles;
+		datSettings.bestScore = bestScore;
+		datSettings.bestName = bestName;
 
-		PlayerPrefs.SetString ("settingsNew", DatManager.Save (datManager));
+		PlayerPrefs.SetString ("settingsNew", DatManager.Save (datSettings));
 
 	}
 }
