@@ -13,12 +13,12 @@ public class AdjustCamera : MonoBehaviour {
 		float spaceBetweenPoint = 16f/9f;
 		// Centres the camera over columns 0 to xField-1. For example, xField 5 gives x = 2.
 		float xPos = (Game.control.xField-1)*0.5f;
-		float zPos = 1;
+		float yPos = 1;
 		// Pulls the camera back in proportion to the field width. For example, xField 9 gives
 		// (16+1)*-0.866 = -14.72, so the camera sits at z = -15.72.
-		float temp = ((spaceBetweenPoint*Game.control.xField)+1)*-0.866f;
-		transform.position = new Vector3 (xPos, zPos, temp-1);
-		background.transform.localPosition = new Vector3(background.transform.localPosition.x,1,(spaceBetweenPoint*10)+(temp-1)-0.5f);
+		float pullBack = ((spaceBetweenPoint*Game.control.xField)+1)*-0.866f;
+		transform.position = new Vector3 (xPos, yPos, pullBack-1);
+		background.transform.localPosition = new Vector3(background.transform.localPosition.x,1,(spaceBetweenPoint*10)+(pullBack-1)-0.5f);
 		if(net != null){
 			net.position = new Vector3(net.position.x, net.position.y,net.position.z);
 		}

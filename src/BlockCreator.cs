@@ -11,7 +11,7 @@ public class BlockCreator : MonoBehaviour
 	public GameObject scoreCtrl;
 	bool stopedInvoke = true;
 	
-	private int tempStopInvoke;
+	private int liveBlocks;
 	public int tempTheCleaner;
 	private bool boostType;
 	private bool levelFinished;
@@ -89,13 +89,13 @@ public class BlockCreator : MonoBehaviour
 	{
 		// Spawning stops once the number of live blocks reaches maxBlock, and starts again below
 		// it unless the game is paused or the level has finished.
-		if(tempStopInvoke > (Game.control.maxBlock - 1) && !stopedInvoke)
+		if(liveBlocks > (Game.control.maxBlock - 1) && !stopedInvoke)
 		{
 			CancelInvoke();
 			stopedInvoke = true;
 		}	
 	
-		if(tempStopInvoke < Game.control.maxBlock && stopedInvoke && !Game.control.pause && !levelFinished)
+		if(liveBlocks < Game.control.maxBlock && stopedInvoke && !Game.control.pause && !levelFinished)
 		{
 			stopedInvoke = false;
 			if(Game.control.level > 0)
@@ -145,7 +145,7 @@ public class BlockCreator : MonoBehaviour
 		boostType = bType;
 		if(boostType)
 		{
-			if(tempStopInvoke < Game.control.maxBlock && !Game.control.pause)
+			if(liveBlocks < Game.control.maxBlock && !Game.control.pause)
 			{
 				CancelInvoke("Create");
 				InvokeRepeating("Create",0.5f, Mathf.Max(0.4f,Arcade.arcade.speed /2f));
@@ -159,7 +159,7 @@ public class BlockCreator : MonoBehaviour
 		}
 		else
 		{
-			if(tempStopInvoke < Game.control.maxBlock && !Game.control.pause)
+			if(liveBlocks < Game.control.maxBlock && !Game.control.pause)
 			{
 				CancelInvoke("Create");
 				InvokeRepeating("Create",0.5f, Arcade.arcade.speed);
@@ -200,20 +200,20 @@ public class BlockCreator : MonoBehaviour
 			else
 			{			
 				List<int> minBlock = new List<int>();
-				int curColWorth = 100;
+				int minCount = 100;
 
 		
 				foreach(List<GameObject> eachCol in column)
 				{
-					if(eachCol.Count < curColWorth)
+					if(eachCol.Count < minCount)
 					{
-						curColWorth = eachCol.Count;
+						minCount = eachCol.Count;
 					}
 				}
 				
 				for(int col = 0; col < column.Length; col++)
 				{
-					if(column[col].Count == curColWorth)
+					if(column[col].Count == minCount)
 					{
 						minBlock.Add(col);
 					}
@@ -222,14 +222,14 @@ public class BlockCreator : MonoBehaviour
 			
 				// New blocks go to a random column among the lowest ones; early levels force
 				// columns 1 to 3 for the first three waves.
-				int lft = minBlock[Random.Range(0,minBlock.Count)];
+				int blockCol = minBlock[Random.Range(0,minBlock.Count)];
 
 				if(Game.control.level < 9)
 				{
 				
 					if(Game.control.level < 9 && vaveCount < 4)
 					{
-						lft = vaveCount; 
+						blockCol = vaveCount; 
 					}
 					
 					if(Game.control.level == 8)
@@ -249,22 +249,22 @@ public class BlockCreator : MonoBehaviour
 						Arcade.arcade.infoTab.GetComponent<InfoTabControll>().LaunchTab("infotab1");
 					}
 				}				
-				Vector3 localVect = new Vector3(lft, 8, 0);
+				Vector3 localVect = new Vector3(blockCol, 8, 0);
 			
-				if(column[lft].Count > 0)
+				if(column[blockCol].Count > 0)
 				{		
 					// A new block spawns above the column's top block, and never below height 8.
-					localVect.y = Mathf.Max(8,column[lft] [column[lft].Count - 1].transform.position.y + 1.1f);
+					localVect.y = Mathf.Max(8,column[blockCol] [column[blockCol].Count - 1].transform.position.y + 1.1f);
 				}
 
 				GameObject localBlock = (GameObject)Instantiate(prefab,localVect,Quaternion.identity);
-				localBlock.GetComponent<BlockControll>().idCol = lft;
-				localBlock.GetComponent<BlockControll>().idRow = column[lft].Count;
+				localBlock.GetComponent<BlockControll>().idCol = blockCol;
+				localBlock.GetComponent<BlockControll>().idRow = column[blockCol].Count;
 				localBlock.GetComponent<BlockControll>().type = 0;
 			
-				column[lft].Add(localBlock); 
+				column[blockCol].Add(localBlock); 
 				
-				tempStopInvoke++;
+				liveBlocks++;
 
 				if(Game.control.level == -1)
 				{
@@ -284,15 +284,15 @@ public class BlockCreator : MonoBehaviour
 		{
 			
 			Vector3 localVect = new Vector3(eachBlock.xPos, eachBlock.yPos, 0);
-			int lft = (int) localVect.x;
+			int blockCol = (int) localVect.x;
 			GameObject localBlock = (GameObject)Instantiate(prefab,localVect,Quaternion.identity);
-			localBlock.GetComponent<BlockControll>().idCol = lft;
-			localBlock.GetComponent<BlockControll>().idRow = column[lft].Count;
+			localBlock.GetComponent<BlockControll>().idCol = blockCol;
+			localBlock.GetComponent<BlockControll>().idRow = column[blockCol].Count;
 			localBlock.GetComponent<BlockControll>().type = eachBlock.type;
 			localBlock.GetComponent<BlockControll>().shield = eachBlock.power;
-			column[lft].Add(localBlock); 			
+			column[blockCol].Add(localBlock); 			
 
-			tempStopInvoke++;
+			liveBlocks++;
 			// Blocks that had not landed when saved do not add to the clear count.
 			if(eachBlock.type > 0)
 			{
@@ -382,7 +382,7 @@ public class BlockCreator : MonoBehaviour
 				Game.control.destroyAllCheck = false;
 				levelFinished = false;
 			}
-			tempStopInvoke = 0;
+			liveBlocks = 0;
 			tempTheCleaner = 0;
 		}
 	}
@@ -424,7 +424,7 @@ public class BlockCreator : MonoBehaviour
 		}
 
 		GetComponent<AudioSource>().PlayOneShot(sfxDestroy);
-		tempStopInvoke--;
+		liveBlocks--;
 		tempTheCleaner--;
 		// The clear count hitting zero means every landed block has gone, which earns 100 coins
 		// and 1000 score unless the level is finishing.

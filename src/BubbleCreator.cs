@@ -9,11 +9,11 @@ public class BubbleCreator : MonoBehaviour
 	
 	public void Create()
 	{
-		GameObject bubbleBill = Instantiate(bubbleList);
-		bubbleBill.transform.parent = transform.FindChild("Roto");
-		bubbleBill.transform.localPosition = new Vector3(0,0,0);
-		bubbleBill.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
-		bubbleBase = bubbleBill;
+		GameObject bubble = Instantiate(bubbleList);
+		bubble.transform.parent = transform.FindChild("Roto");
+		bubble.transform.localPosition = new Vector3(0,0,0);
+		bubble.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
+		bubbleBase = bubble;
 		// An unpopped bubble destroys its block after 35 s, plus a 0.5 s delay.
 		Invoke("PopBubble",35);
 		

@@ -16,10 +16,10 @@ public static class DatManager {
 		return EncryptDecrypt(tmpSaveObj);
 	}
 
-	public static T Load <T> (string prefKey)
+	public static T Load <T> (string savedData)
 	{
 		BinaryFormatter bf = new BinaryFormatter();
-		string tmpLoadString = EncryptDecrypt(prefKey);
+		string tmpLoadString = EncryptDecrypt(savedData);
 		MemoryStream memStream =new MemoryStream(System.Convert.FromBase64String(tmpLoadString));
 		T serializableObject = (T)bf.Deserialize (memStream);
 		return serializableObject;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class IntroVideo : MonoBehaviour {
 
-	private MovieTexture mT;
+	private MovieTexture movie;
 	private bool isFinish;
 	public GameObject fader;
 	public GameObject skipBtn;
@@ -11,19 +11,19 @@ public class IntroVideo : MonoBehaviour {
 
 	private void Awake()
 	{
-		RawImage r2d = GetComponent<RawImage> ();
-		mT = (MovieTexture)r2d.mainTexture;
+		RawImage rawImage = GetComponent<RawImage> ();
+		movie = (MovieTexture)rawImage.mainTexture;
 	}
 	// this is when the intro video will be played and stops when it's done
 	private void Start()
 	{
-		mT.Play ();
+		movie.Play ();
 		Invoke ("SkipButton", 3.0f);
 	}
 
 	private void Update()
 	{
-		if (!mT.isPlaying) 
+		if (!movie.isPlaying) 
 		{
 			if (!isFinish)
 			{

@@ -32,7 +32,7 @@ public class MainShop : MonoBehaviour {
 	/// </summary>
 	int[] upgrade = new int[6];
 
-	int globalUpgrade;
+	int pendingUpgrade;
 
 	void Start ()
 	{
@@ -92,14 +92,14 @@ public class MainShop : MonoBehaviour {
 	//ADD UPGRADE FOR ARMOR ITEM
 	public void PreUpgrade(int nGood)
 	{
-		globalUpgrade = nGood;
+		pendingUpgrade = nGood;
 		// The purchase runs 0.1 seconds later; only the last index set before then is used.
 		Invoke ("UpgradeItem", 0.1f);
 	}
 
 	public void UpgradeItem()
 	{
-		int good = this.globalUpgrade;
+		int good = this.pendingUpgrade;
 		tapPlus.Play ();
 		// The level check runs first, so the price index never reaches the next item's row.
 		if(upgrade[good] < 5 && price[good * 5 + upgrade [good]] <= Game.control.addCoins)

@@ -253,22 +253,22 @@ public class TouchControll : MonoBehaviour
             // commits the flip.
             angle = (currentPos - startPosition).magnitude * 700 / Screen.height;
 
-            Vector2 cLenght = currentPos - startPosition;
-            cLenght.Normalize();
+            Vector2 dragDirection = currentPos - startPosition;
+            dragDirection.Normalize();
             // The flip axis is perpendicular to the drag direction; it is rounded to -1, 0 or 1
             // when committed so ArangeTile can match it.
-            x = cLenght.y;
-            y = cLenght.x * (-1);
+            x = dragDirection.y;
+            y = dragDirection.x * (-1);
             rotoObject.transform.rotation = Quaternion.AngleAxis(angle, new Vector3(x, y, 0));
 
             if (angle > 60)
             {
-                int noObst = Mathf.RoundToInt (gameObject.transform.position.y);
+                int blockRow = Mathf.RoundToInt (gameObject.transform.position.y);
             // currentRow starts or stays on this block's row; a flip on a different row sets it to
             // -1.
-            if( Game.control.currentRow == -2 || Game.control.currentRow == noObst)   
+            if( Game.control.currentRow == -2 || Game.control.currentRow == blockRow)   
             {
-                Game.control.currentRow = noObst;
+                Game.control.currentRow = blockRow;
             } else 
             {
                 Game.control.currentRow = -1;
