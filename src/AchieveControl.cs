@@ -14,9 +14,8 @@ public class AchieveControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//Achievement
-		int bonusCount=0;
 		//Achievement. Junk pile
-		bonusCount = Game.control.addBomb+Game.control.addEnergy+Game.control.addHamer
+		int bonusCount = Game.control.addBomb+Game.control.addEnergy+Game.control.addHamer
 			+Game.control.addHot+Game.control.addNet+Game.control.addShield;
 		// Integer math rounds down, so 7 of 9 shows 77% and never reaches 100% before the star
 		// replaces it.

@@ -32,14 +32,14 @@ public class BombControll : MonoBehaviour
 		Game.control.SwitchSprite(1);
 		dragging = true;
 		// The ring shows the blast size: 0.8 plus 0.6 per bomb level, so level 2 gives 2.0.
-		float tempLocalScale = (Game.control.addBomb * 0.6f) + 0.8f;
+		float ringScale = (Game.control.addBomb * 0.6f) + 0.8f;
 		if(Application.loadedLevelName == "Tutorial")
 		{
-			tempLocalScale = 3.2f;
+			ringScale = 3.2f;
 		}
 		
 		ring.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
-		ring.transform.localScale = new Vector3(tempLocalScale,tempLocalScale,1);
+		ring.transform.localScale = new Vector3(ringScale,ringScale,1);
 	}
 	
 	void FixedUpdate()
